@@ -23,7 +23,8 @@ public class Host {
 
 	/// <summary>Lets the current objects go and builds the level.</summary>
 	public void Load(string name) {
-		bool isLevel = name.StartsWith("Level-") && int.TryParse(name.Substring(6), out _);
+		int chapter = 0;
+		bool isLevel = name.StartsWith("Level-") && int.TryParse(name.Substring(6), out chapter);
 		if (!isLevel && name != "Credits") {
 			throw new ArgumentException("no level " + name);
 		}
@@ -41,7 +42,7 @@ public class Host {
 		player.AddComponent<Animator>();
 		player.AddComponent<AudioSource>();
 		ChapterMechanics mechanics = player.AddComponent<ChapterMechanics>();
-		mechanics.chapter = int.Parse(name.Substring(6));
+		mechanics.chapter = chapter;
 		mechanics.gravity = 0.5f;
 		mechanics.jumpForce = 10;
 		mechanics.hup = Clip("hup", 0.3f);
