@@ -43,7 +43,7 @@ public class Host {
 		player.AddComponent<AudioSource>();
 		ChapterMechanics mechanics = player.AddComponent<ChapterMechanics>();
 		mechanics.chapter = chapter;
-		mechanics.gravity = 0.5f;
+		mechanics.gravity = 30; // units a second, each second: 0.5 a frame at 60 frames a second
 		mechanics.jumpForce = 10;
 		mechanics.hup = Clip("hup", 0.3f);
 		mechanics.scenario = Make("Scenario");

@@ -256,9 +256,7 @@ public class ChapterMechanics : MonoBehaviour {
 		//Gravity
 		if(jumping)
 		{
-			// Speed falls by a fixed amount each frame rather than per second, so fall rate
-			// depends on frame rate.
-			vSpeed = vSpeed - gravity;
+			vSpeed = vSpeed - gravity * Time.deltaTime;
 		} 
 		
 		if(dieded && chapter != 5)

@@ -41,9 +41,8 @@ public class Portal : MonoBehaviour {
 			playerCount++;
 		}
 
-		// Calls GetComponent<ChapterMechanics> on whatever entered, so any collider without that
-		// component throws an error here.
-		if(playerCount == totalPlayers && other.gameObject.GetComponent<ChapterMechanics>().checkClearCondition)
+		// Only a player entering reads its ChapterMechanics; other colliders leave the portal as it is.
+		if(other.gameObject.tag == "Player" && playerCount == totalPlayers && other.gameObject.GetComponent<ChapterMechanics>().checkClearCondition)
 		{
 			myAudio.loop = false;
 			myAudio.clip = something;

@@ -35,6 +35,8 @@ public class JobTests {
 		Assert.Equal("hup", Audio("Player").clip.name);
 		Assert.True(Audio("Player").isPlaying);
 		Assert.True(Player().transform.position.y > 0);
+		UnityEngine.Time.Frame(1f / 30);
+		Assert.Equal(8.5f, Player().vSpeed, 4);
 		Host host = Play("Level-0", "touch Ground", "space", "space", "space", "space");
 		Assert.Equal(3, Player().jumpCount);
 		Assert.Equal(9, Player().vSpeed);
@@ -90,16 +92,16 @@ public class JobTests {
 	[Fact]
 	public void ChapterThreeStartsUpsideDownAndSpaceFlips() {
 		Host host = Play("Level-3", "wait");
-		Assert.Equal(-0.5f, Player().gravity);
+		Assert.Equal(-30, Player().gravity);
 		host.Command("space");
-		Assert.Equal(0.5f, Player().gravity);
+		Assert.Equal(30, Player().gravity);
 		Assert.Equal(10, Player().jumpForce);
 		Assert.Equal(180, Host.Find("Scenario").transform.rotation.z);
 		host.Command("space");
-		Assert.Equal(-0.5f, Player().gravity);
+		Assert.Equal(-30, Player().gravity);
 		Assert.Equal(-1, Player().transform.localScale.y);
 		host.Command("keypad0");
-		Assert.Equal(-0.5f, Player().gravity);
+		Assert.Equal(-30, Player().gravity);
 		Assert.Equal(3, Player().jumpCount);
 		Assert.Equal(360, Host.Find("Scenario").transform.rotation.z);
 	}
@@ -109,7 +111,7 @@ public class JobTests {
 		Play("Level-4", "touch Ground", "right 30");
 		Assert.Equal(-1, Player().transform.position.x, 3);
 		Play("Level-4", "wait", "wait");
-		Assert.Equal(0.5f * 0.15f * 0.15f, Player().gravity, 5);
+		Assert.Equal(30 * 0.15f * 0.15f, Player().gravity, 5);
 		Assert.Equal(-1, Player().jumpForce, 5);
 	}
 
