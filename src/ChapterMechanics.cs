@@ -11,7 +11,7 @@ public class ChapterMechanics : MonoBehaviour {
 	/// While true, OnApplicationQuit lets the quit go ahead; chapter 6 sets it false so quitting is
 	/// cancelled and counted instead.
 	/// </summary>
-	private bool something = true;
+	private bool quitAllowed = true;
 
 	public int chapter;
 	private float timer;
@@ -93,7 +93,7 @@ public class ChapterMechanics : MonoBehaviour {
 	/// </summary>
 	void OnApplicationQuit()
 	{
-		if(!something)
+		if(!quitAllowed)
 		{
 			triedExiting = true;
 			Application.CancelQuit();
@@ -236,7 +236,7 @@ public class ChapterMechanics : MonoBehaviour {
 			break;
 
 		case 6:
-			something = false;
+			quitAllowed = false;
 			if(this.triedExiting)
 			{
 				Application.LoadLevel("Level-" + (chapter + 1));
