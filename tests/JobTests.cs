@@ -4,7 +4,7 @@ using Xunit;
 // The stand-in's state is static: the tests run one at a time, each from a level load.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>One test a job of ../shared/jobs.md, through the example's host, and the branches they rest on.</summary>
+/// <summary>One test a job, through the example's host, and the branches they rest on.</summary>
 public class JobTests {
 	static ChapterMechanics Player() => Host.Find("Player").GetComponent<ChapterMechanics>();
 
